@@ -73,8 +73,8 @@ public class LevelController : MonoBehaviour {
         return ( int ) GameMissions[LevelModel.LevelNumber - 1].MissionName;
     }
     public void LoadLevel() {
-        SelectBase( GameMissions[LevelModel.LevelNumber].Base.name );
-        Player.transform.position = GameMissions[LevelModel.LevelNumber].PlayerSpawnPoint.transform.position;
+        SelectBase( GameMissions[LevelModel.LevelNumber - 1].Base.name );
+        Player.transform.position = GameMissions[LevelModel.LevelNumber - 1].PlayerSpawnPoint.transform.position;
 
     }
     public void SetLevelNumber( int value ) {
@@ -115,13 +115,15 @@ public class LevelController : MonoBehaviour {
         Player.transform.position = GameMissions[LevelModel.LevelNumber - 1].PlayerSpawnPoint.transform.position;
         InstantiateNormalEnemies( GameMissions[LevelModel.LevelNumber - 1].NoOfNormalEnemiesToKill , GameMissions[LevelModel.LevelNumber - 1].Waypoints );
         // Officers and guards spawn only in officer missions (0); hostages and guards only in
-        // hostage missions (2).
+        // hostage missions (2); captives only in captive missions (3).
         if ( CheckMission() == 0 ) {
             InstantiateEnemyOfficers( GameMissions[LevelModel.LevelNumber - 1].NoOfOfficersToKill );
             InstantiateBulidingGaurds( GameMissions[LevelModel.LevelNumber - 1].NoOfBuildingGaurds );
         } else if ( CheckMission() == 2 ) {
             InstantiateHostages( GameMissions[LevelModel.LevelNumber - 1].NoOfHostagesToRescue );
             InstantiateBulidingGaurds( GameMissions[LevelModel.LevelNumber - 1].NoOfBuildingGaurds );
+        } else if ( CheckMission() == 3 ) {
+            InstantiateCaptives( GameMissions[LevelModel.LevelNumber - 1].NoOfCaptivesToKill );
         }
         // The kill target sums normal enemies and building guards, e.g. 6 + 2 = 8.
         SetEnemiesToKill( GameMissions[LevelModel.LevelNumber - 1].NoOfNormalEnemiesToKill + GameMissions[LevelModel.LevelNumber - 1].NoOfBuildingGaurds );
@@ -187,6 +189,7 @@ public class LevelController : MonoBehaviour {
         for ( int i = 0 ; i < numberOfCaptives ; i++ ) {
             GameObject clone = Instantiate( _npcController.CaptivePrefab , CoverPoints[i].transform.position , Quaternion.identity ) as GameObject;
         }
+        SetCaptivesToKill( numberOfCaptives );
     }
 
     public int GetTotalTime() {

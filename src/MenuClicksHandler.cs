@@ -122,10 +122,13 @@ public class MenuClicksHandler : MonoBehaviour {
         Application.OpenURL( RateUsGameLink );
     }
     public void GamePromo1() {
+        Application.OpenURL( PromoGame1 );
     }
     public void GamePromo2() {
+        Application.OpenURL( PromoGame2 );
     }
     public void GamePromo3() {
+        Application.OpenURL( PromoGame3 );
     }
 
     public void CloseInstructions() {

@@ -1,0 +1,6 @@
+/// <summary>
+/// Play modes that EnemyDeathController compares GamePlayMode with.
+/// </summary>
+public enum Modes {
+    Elimination
+}
