@@ -49,7 +49,6 @@ public static class Game {
         string[] words = line.Trim().Split( ' ' , 2 );
         string what = words.Length > 1 ? words[1] : "";
         string reply = "";
-        var player = Object.FindObjectOfType( typeof( vp_FPPlayerEventHandler ) ) as vp_FPPlayerEventHandler;
         switch ( words[0] ) {
             case "click":
                 object result = Engine.Click( what );
@@ -71,6 +70,7 @@ public static class Game {
                 }
                 break;
             case "scope":
+                var player = Object.FindObjectOfType( typeof( vp_FPPlayerEventHandler ) ) as vp_FPPlayerEventHandler;
                 if ( player == null ) {
                     reply = "no scope here";
                 } else {

@@ -34,7 +34,7 @@ namespace UnityEngine {
 
         /// <summary>One frame; true when it ended by loading a scene.</summary>
         public static bool Frame() {
-            var scripts = Objects.Where( o => o.activeInHierarchy ).SelectMany( o => o.components.OfType<MonoBehaviour>() ).ToList();
+            var scripts = Live<MonoBehaviour>().ToList();
             foreach ( var script in scripts.Where( s => s.enabled && !s.started ) ) {
                 script.started = true;
                 Send( script , "Start" );
@@ -64,7 +64,7 @@ namespace UnityEngine {
         /// its UIButton is disabled. False when nothing takes the click.
         /// </summary>
         public static object Click( string name ) {
-            foreach ( var script in Objects.Where( o => o.activeInHierarchy ).SelectMany( o => o.components.OfType<MonoBehaviour>() ) ) {
+            foreach ( var script in Live<MonoBehaviour>() ) {
                 var handler = script.GetType().GetMethod( name , BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly , Type.EmptyTypes );
                 if ( handler != null ) {
                     try {
@@ -78,6 +78,11 @@ namespace UnityEngine {
             var button = Objects.FirstOrDefault( o => o.activeInHierarchy && o.name == name && o.GetComponent<UIButton>()?.isEnabled != false );
             button?.components.OfType<MonoBehaviour>().ToList().ForEach( s => Send( s , "OnClick" ) );
             return button != null;
+        }
+
+        /// <summary>The components of type T on the scene's active objects.</summary>
+        internal static IEnumerable<T> Live<T>() {
+            return Objects.Where( o => o.activeInHierarchy ).SelectMany( o => o.components.OfType<T>() );
         }
 
         internal static void Awake( GameObject gameObject ) {

@@ -38,7 +38,7 @@ namespace UnityEngine {
         }
 
         public static Object FindObjectOfType( Type type ) {
-            return Engine.Objects.Where( o => o.activeInHierarchy ).SelectMany( o => o.components ).FirstOrDefault( type.IsInstanceOfType );
+            return Engine.Live<Component>().FirstOrDefault( type.IsInstanceOfType );
         }
     }
 
