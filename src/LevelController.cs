@@ -139,7 +139,7 @@ public class LevelController : MonoBehaviour {
         int n = 1;
         for ( int i = 0 ; i < CoverPoints.Length ; i++ ) {
             if ( n <= numberOfEnemies && CoverPoints[i].transform.parent.root.name == GameMissions[LevelModel.LevelNumber - 1].Base.name ) {
-                GameObject clone = Instantiate( _npcController.EnemyOfficerPrefab , CoverPoints[i].transform.position , Quaternion.identity ) as GameObject;
+                Instantiate( _npcController.EnemyOfficerPrefab , CoverPoints[i].transform.position , Quaternion.identity );
                 n++;
             }
         }
@@ -179,7 +179,7 @@ public class LevelController : MonoBehaviour {
         int n = 1;
         for ( int i = 0 ; i < CoverPoints.Length ; i++ ) {
             if ( n <= numberOfHostages && CoverPoints[i].transform.parent.root.name == GameMissions[LevelModel.LevelNumber - 1].Base.name ) {
-                GameObject clone = Instantiate( _npcController.HostagePrefab , CoverPoints[i].transform.position , Quaternion.identity ) as GameObject;
+                Instantiate( _npcController.HostagePrefab , CoverPoints[i].transform.position , Quaternion.identity );
                 n++;
             }
         }
@@ -187,7 +187,7 @@ public class LevelController : MonoBehaviour {
     private void InstantiateCaptives( int numberOfCaptives ) {
         GameObject[] CoverPoints = GameObject.FindGameObjectsWithTag( "CaptivePosition" );
         for ( int i = 0 ; i < numberOfCaptives ; i++ ) {
-            GameObject clone = Instantiate( _npcController.CaptivePrefab , CoverPoints[i].transform.position , Quaternion.identity ) as GameObject;
+            Instantiate( _npcController.CaptivePrefab , CoverPoints[i].transform.position , Quaternion.identity );
         }
         SetCaptivesToKill( numberOfCaptives );
     }
