@@ -78,7 +78,7 @@ public class GameController : MonoBehaviour {
     /// and "Level 04" to 1 and StartLevel to 4.
     /// </summary>
     public IEnumerator LevelClear( float seconds ) {
-        if ( _levelController.CheckMission() == 1 ) {
+        if ( _levelController.CheckMission() == ( int ) LevelController.MissionsClass.Missions.NormalEnemiesToKill ) {
             yield return new WaitForSeconds( seconds );
         }
         PlayerPrefs.SetInt( "Level 0" + _levelController.GetLevelNumber(), 1 );
@@ -142,7 +142,7 @@ public class GameController : MonoBehaviour {
             // Reaching zero clears the base in every mission type except normal enemies, whose
             // clear is started in IdentifyKilledPerson.
             if ( _levelController.GetEnemiesToKill() <= 0 ) {
-                if ( _levelController.CheckMission() != 1 ) {
+                if ( _levelController.CheckMission() != ( int ) LevelController.MissionsClass.Missions.NormalEnemiesToKill ) {
                     IsBaseClear = true;
                     // FindGameObjectWithTag returns a single object, so only one hostage is
                     // parented to one Base object; if either tag has no object in the scene, this
@@ -169,7 +169,7 @@ public class GameController : MonoBehaviour {
 
             case "EnemyOfficer":
                 // Officer kills count only in officer missions (0).
-                if ( _levelController.CheckMission() == 0 ) {
+                if ( _levelController.CheckMission() == ( int ) LevelController.MissionsClass.Missions.OfficerToKill ) {
                     if ( _levelController.GetOfficersToKill() > 0 ) {
                         _levelController.SetOfficersToKill( _levelController.GetOfficersToKill() - 1 );
                         if ( _levelController.GetOfficersToKill() <= 0 ) {
@@ -186,7 +186,7 @@ public class GameController : MonoBehaviour {
             case "EnemyNormal":
                 // In normal-enemy missions this counter alone clears the level; in the others the
                 // kill goes to the shared base-clear countdown.
-                if ( _levelController.CheckMission() == 1 ) {
+                if ( _levelController.CheckMission() == ( int ) LevelController.MissionsClass.Missions.NormalEnemiesToKill ) {
                     if ( _levelController.GetEnemiesToKill() > 0 ) {
                         _levelController.SetEnemiesToKill( _levelController.GetEnemiesToKill() - 1 );
                         if ( _levelController.GetEnemiesToKill() <= 0 ) {
@@ -204,7 +204,7 @@ public class GameController : MonoBehaviour {
             case "Captive":
                 // In captive missions (3) the last captive only triggers an ad here; no clear is
                 // started.
-                if ( _levelController.CheckMission() == 3 ) {
+                if ( _levelController.CheckMission() == ( int ) LevelController.MissionsClass.Missions.KillCaptives ) {
                     if ( _levelController.GetCaptivesToKill() > 0 ) {
                         _levelController.SetCaptivesToKill( _levelController.GetCaptivesToKill() - 1 );
                         if ( _levelController.GetCaptivesToKill() <= 0 ) {

@@ -28,8 +28,8 @@ public class LevelController : MonoBehaviour {
     public class MissionsClass {
         public string MissionDescription;
         /// <summary>
-        /// CheckMission returns these as ints 0–3 and other scripts compare against those numbers,
-        /// so this order must not change.
+        /// CheckMission returns these as ints 0–3 and scenes store them as those numbers, so this
+        /// order must not change.
         /// </summary>
         public enum Missions {
             OfficerToKill,
@@ -116,13 +116,13 @@ public class LevelController : MonoBehaviour {
         InstantiateNormalEnemies( GameMissions[LevelModel.LevelNumber - 1].NoOfNormalEnemiesToKill , GameMissions[LevelModel.LevelNumber - 1].Waypoints );
         // Officers and guards spawn only in officer missions (0); hostages and guards only in
         // hostage missions (2); captives only in captive missions (3).
-        if ( CheckMission() == 0 ) {
+        if ( CheckMission() == ( int ) MissionsClass.Missions.OfficerToKill ) {
             InstantiateEnemyOfficers( GameMissions[LevelModel.LevelNumber - 1].NoOfOfficersToKill );
             InstantiateBulidingGaurds( GameMissions[LevelModel.LevelNumber - 1].NoOfBuildingGaurds );
-        } else if ( CheckMission() == 2 ) {
+        } else if ( CheckMission() == ( int ) MissionsClass.Missions.RescueHostages ) {
             InstantiateHostages( GameMissions[LevelModel.LevelNumber - 1].NoOfHostagesToRescue );
             InstantiateBulidingGaurds( GameMissions[LevelModel.LevelNumber - 1].NoOfBuildingGaurds );
-        } else if ( CheckMission() == 3 ) {
+        } else if ( CheckMission() == ( int ) MissionsClass.Missions.KillCaptives ) {
             InstantiateCaptives( GameMissions[LevelModel.LevelNumber - 1].NoOfCaptivesToKill );
         }
         // The kill target sums normal enemies and building guards, e.g. 6 + 2 = 8.
