@@ -4,9 +4,6 @@ using UnityEngine;
 /// Stateless helper; the menu creates its own instance.
 /// </summary>
 public class Helper{
-    public Helper() {
-    }
-
     /// <summary>
     /// Calls SetActive only when the state would actually change.
     /// </summary>
