@@ -73,13 +73,16 @@ public class GameController : MonoBehaviour {
         }
     }
     /// <summary>
-    /// Waits first only in normal-enemy missions. Progress is saved before the window check, so it
-    /// is written even when the fail or pause window is already up. For level 3 it sets "Level 03"
-    /// and "Level 04" to 1 and StartLevel to 4.
+    /// Waits first only in normal-enemy missions. A level already failed or cleared saves nothing
+    /// more. Progress is saved before the window check, so it is written even when the pause window
+    /// is already up. For level 3 it sets "Level 03" and "Level 04" to 1 and StartLevel to 4.
     /// </summary>
     public IEnumerator LevelClear( float seconds ) {
         if ( _levelController.CheckMission() == ( int ) LevelController.MissionsClass.Missions.NormalEnemiesToKill ) {
             yield return new WaitForSeconds( seconds );
+        }
+        if ( LevelFailWindow.activeSelf || LevelClearWindow.activeSelf ) {
+            yield break;
         }
         PlayerPrefs.SetInt( "Level 0" + _levelController.GetLevelNumber(), 1 );
         _levelController.SetLevelNumber( _levelController.GetLevelNumber() + 1 );
@@ -145,9 +148,11 @@ public class GameController : MonoBehaviour {
                 if ( _levelController.CheckMission() != ( int ) LevelController.MissionsClass.Missions.NormalEnemiesToKill ) {
                     IsBaseClear = true;
                     // FindGameObjectWithTag returns a single object, so only one hostage is
-                    // parented to one Base object; if either tag has no object in the scene, this
-                    // line throws.
-                    GameObject.FindGameObjectWithTag( "Hostage" ).transform.parent = GameObject.FindGameObjectWithTag( "Base" ).transform;
+                    // parented to one Base object; officer and captive missions have no hostage,
+                    // so there this is skipped.
+                    if ( GameObject.FindGameObjectWithTag( "Hostage" ) != null ) {
+                        GameObject.FindGameObjectWithTag( "Hostage" ).transform.parent = GameObject.FindGameObjectWithTag( "Base" ).transform;
+                    }
                     _guiController.ShowHostageRescueMessage();
                     StartCoroutine( LevelClear( 3 ) );
                 }
@@ -202,13 +207,13 @@ public class GameController : MonoBehaviour {
                 }
                 break;
             case "Captive":
-                // In captive missions (3) the last captive only triggers an ad here; no clear is
-                // started.
+                // In captive missions (3) the last captive triggers an ad and clears the level.
                 if ( _levelController.CheckMission() == ( int ) LevelController.MissionsClass.Missions.KillCaptives ) {
                     if ( _levelController.GetCaptivesToKill() > 0 ) {
                         _levelController.SetCaptivesToKill( _levelController.GetCaptivesToKill() - 1 );
                         if ( _levelController.GetCaptivesToKill() <= 0 ) {
                             AdsManager.Instance.ShowUnityAdmobHeyzap();
+                            StartCoroutine( LevelClear( 3 ) );
                         }
                     }
                 }

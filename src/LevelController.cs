@@ -78,10 +78,10 @@ public class LevelController : MonoBehaviour {
 
     }
     public void SetLevelNumber( int value ) {
-        // Clamps to the last list index: with 10 missions, 12 becomes 9. LevelModel also ignores
+        // Clamps to the last level: with 10 missions, 12 becomes 10. LevelModel also ignores
         // values of 11 or more.
-        if ( value > GameMissions.Count - 1 ) {
-            LevelModel.LevelNumber = ( GameMissions.Count ) - 1;
+        if ( value > GameMissions.Count ) {
+            LevelModel.LevelNumber = GameMissions.Count;
         } else {
             LevelModel.LevelNumber = value;
         }

@@ -23,7 +23,7 @@ public class ModeClicksHandler : MonoBehaviour {
 			AudioListener.pause = false;
 		}
 		
-		if (Input.GetKey(KeyCode.Escape))
+		if (Input.GetKeyDown(KeyCode.Escape))
 		{
 			AdsManager.Instance.ShowUnityAdmobHeyzap();
 			// Escape shows an ad and returns to the previous scene in build order.

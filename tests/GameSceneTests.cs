@@ -48,6 +48,9 @@ public class GameSceneTests {
         int ads = Advertisement.Shown;
         Game.Do( "look" );
         Assert.Equal( ads + 1 , Advertisement.Shown );
+        ShootAll( "EnemyNormal" );
+        ShootAll( "BuildingGaurd" );
+        Assert.Equal( 3 , LevelModel.LevelNumber );
     }
 
     [Fact]
@@ -144,29 +147,34 @@ public class GameSceneTests {
     }
 
     [Fact]
-    public void CaptiveMissionSpawnsItsCaptivesAndTheLastOneShowsAnAd() {
-        Play( 4 );
+    public void CaptiveMissionSpawnsItsCaptivesAndTheLastOneShowsAnAdAndClearsToTheLastLevel() {
+        var game = Play( 4 );
         Assert.Equal( 2 , Alive( "Captive" ) );
         int ads = Advertisement.Shown;
         Game.Do( "shoot Captive" );
         Assert.Equal( ads , Advertisement.Shown );
+        Assert.False( game.LevelClearWindow.activeSelf );
         Game.Do( "shoot Captive" );
-        Assert.Equal( ads + 1 , Advertisement.Shown );
+        Assert.True( Advertisement.Shown > ads );
+        Assert.True( game.LevelClearWindow.activeSelf );
+        Assert.Equal( 5 , LevelModel.LevelNumber );
+        Assert.Equal( 1 , PlayerPrefs.GetInt( "Level 05" ) );
     }
 
     [Fact]
-    public void AClearAfterAHostageDiedSavesProgressButShowsNoClearWindow() {
+    public void AClearAfterAHostageDiedSavesNoProgressAndShowsNoClearWindow() {
         var game = Play( 3 );
         Game.Do( "shoot Hostage" );
         ShootAll( "BuildingGaurd" );
         ShootAll( "EnemyNormal" );
-        Assert.Equal( 1 , PlayerPrefs.GetInt( "Level 04" ) );
+        Assert.False( PlayerPrefs.HasKey( "Level 04" ) );
+        Assert.Equal( 3 , LevelModel.LevelNumber );
         Assert.False( game.LevelClearWindow.activeSelf );
         Assert.True( game.LevelFailWindow.activeSelf );
     }
 
     [Fact]
-    public void OfficerMissionClearsOnlyOnTheLastOfficerAndItsEnemiesCountTheSharedCounter() {
+    public void OfficerMissionEnemiesCountTheSharedCounterAndTheLastOfThemClears() {
         var game = Play( 2 );
         Game.Do( "shoot EnemyOfficer" );
         Assert.Equal( 1 , LevelModel.Instance.OfficerToKill );
@@ -175,6 +183,9 @@ public class GameSceneTests {
         Assert.Equal( "2" , KillLabel );
         Assert.Equal( 1 , LevelModel.Instance.OfficerToKill );
         Assert.False( game.LevelClearWindow.activeSelf );
+        ShootAll( "EnemyNormal" );
+        ShootAll( "BuildingGaurd" );
+        Assert.True( game.LevelClearWindow.activeSelf );
     }
 
     [Fact]
