@@ -155,7 +155,7 @@ public class GameSceneTests {
         Assert.Equal( ads , Advertisement.Shown );
         Assert.False( game.LevelClearWindow.activeSelf );
         Game.Do( "shoot Captive" );
-        Assert.True( Advertisement.Shown > ads );
+        Assert.Equal( ads + 1 , Advertisement.Shown );
         Assert.True( game.LevelClearWindow.activeSelf );
         Assert.Equal( 5 , LevelModel.LevelNumber );
         Assert.Equal( 1 , PlayerPrefs.GetInt( "Level 05" ) );
